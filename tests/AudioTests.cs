@@ -1,30 +1,32 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using FuzzyEngine.Audio;
+using FuzzyEngine.Validation;
 using UnityEngine;
 using Xunit;
 
 namespace FuzzyEngine.Tests
 {
-    /// <summary>
-    /// One class, so the tests that set the shared Time.time run one after another.
-    /// </summary>
+    // One class, so that the tests setting Time.time never run in parallel.
     public class AudioTests
     {
-        /// <summary>
-        /// Sets a private serialized field, as the engine's loader does.
-        /// </summary>
-        public static T Set<T>(T lObject, string lField, object lValue)
+        // Sets a private serialized field, as the engine's loader does.
+        private static T Set<T>(T lObject, string lField, object lValue)
         {
             lObject.GetType().GetField(lField, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(lObject, lValue);
             return lObject;
         }
 
-        public static AudioClipBasic Basic(float lVolume, float lPitch)
+        private static AudioClipBasic Basic(float lVolume, float lPitch)
         {
             return Set(Set(Set(new AudioClipBasic(), "m_Clip", new AudioClip { name = "hit" }), "m_Volume", lVolume), "m_Pitch", lPitch);
+        }
+
+        private static AudioClipRandom RandomAsset(params AudioClipBase[] lClips)
+        {
+            return Set(new AudioClipRandom(), "m_Clips", lClips);
         }
 
         private static AudioPlayer Player(AudioSource lSource, AudioClipBase lAsset)
@@ -46,84 +48,58 @@ namespace FuzzyEngine.Tests
         public void PitchShiftClimbsStopsAtTheRangeAndResets()
         {
             AudioClipPitchShift lShift = Set(new AudioClipPitchShift(), "m_PitchShift", 0.6f);
-            Time.time = 0;
-            Assert.Equal(1f, lShift.clip.pitch);
-            Time.time = 0.5f;
-            Assert.Equal(1.6f, lShift.clip.pitch, 3);
-            Time.time = 1;
-            Assert.Equal(2f, lShift.clip.pitch);
-            Time.time = 3;
-            Assert.Equal(1f, lShift.clip.pitch);
-            Set(lShift, "m_PitchShift", -0.6f);
-            Time.time = 3.5f;
-            Assert.Equal(0.4f, lShift.clip.pitch, 3);
-            Time.time = 4;
-            Assert.Equal(0f, lShift.clip.pitch);
+            Func<float, float> lPitchAt = lTime =>
+            {
+                Time.time = lTime;
+                return MathF.Round(lShift.clip.pitch, 3);
+            };
+            Assert.Equal(new[] { 1, 1.6f, 2, 1 }, new[] { 0, 0.5f, 1, 3 }.Select(lPitchAt));
+            Set(lShift, "m_PitchShift", -1.5f);
+            Assert.Equal(0, lPitchAt(3.5f));
         }
 
         [Fact]
         public void RandomReadsItsEntriesWhichKeepTheirState()
         {
             AudioClipPitchShift lShift = Set(new AudioClipPitchShift(), "m_Clip", new AudioClip { name = "shift" });
-            AudioClipRandom lRandom = Set(new AudioClipRandom(), "m_Clips", new AudioClipBase[] { Basic(1, 1), lShift });
-            HashSet<string> lNames = new HashSet<string>();
-            float lTopPitch = 0;
-            for (int i = 0; i < 100; i++)
-            {
-                Clip lClip = lRandom.clip;
-                lNames.Add(lClip.audioClip.name);
-                lTopPitch = Math.Max(lTopPitch, lClip.pitch);
-            }
-            Assert.Equal(new HashSet<string> { "hit", "shift" }, lNames);
-            // Only the pitch-shift entry, climbing over its quick reads, goes above 1.
-            Assert.True(lTopPitch > 1);
+            AudioClipRandom lRandom = RandomAsset(Basic(1, 1), lShift);
+            Clip[] lClips = Enumerable.Range(0, 100).Select(lIndex => lRandom.clip).ToArray();
+            Assert.Equal(new[] { "hit", "shift" }, lClips.Select(lClip => lClip.audioClip.name).Distinct().Order());
+            // Only the pitch-shift entry climbs above 1.
+            Assert.Contains(lClips, lClip => lClip.pitch > 1);
 
-            Assert.Null(Set(new AudioClipRandom(), "m_Clips", new AudioClipBase[0]).clip.audioClip);
-            Assert.Null(Set(new AudioClipRandom(), "m_Clips", new AudioClipBase[] { null }).clip.audioClip);
+            Assert.Null(RandomAsset((AudioClipBase)null).clip.audioClip);
         }
 
         [Fact]
-        public void PlayAndPlayDelayedCombineThePlayersValuesWithTheClips()
+        public void PlayCombinesThePlayersValuesWithTheClipsAndTheOtherCallsReachTheSource()
         {
             AudioSource lSource = new AudioSource();
-            AudioPlayer lPlayer = Set(Set(Player(lSource, Basic(0.8f, 2)), "m_Volume", 0.5f), "m_Pitch", 0.5f);
+            AudioPlayer lPlayer = Player(lSource, Basic(0.8f, 2));
+            lPlayer.volume = 0.5f;
+            lPlayer.pitch = 3;
             lPlayer.Play();
             Assert.Equal("hit", lSource.clip.name);
             Assert.Equal(0.4f, lSource.volume, 3);
-            Assert.Equal(1.5f, lSource.pitch);
-            Assert.True(lSource.isPlaying);
-
-            lSource.Stop();
-            Set(lPlayer, "m_Pitch", 3f);
-            lPlayer.PlayDelayed(1);
             Assert.Equal(3f, lSource.pitch);
             Assert.True(lSource.isPlaying);
-        }
 
-        [Fact]
-        public void SettersAfterAPlayRecombineWithTheLastClip()
-        {
-            AudioSource lSource = new AudioSource();
-            AudioPlayer lPlayer = Player(lSource, Basic(0.8f, 0.9f));
-            lPlayer.Play();
-            lPlayer.volume = 0.5f;
-            lPlayer.pitch = 1.2f;
-            Assert.Equal(0.4f, lSource.volume, 3);
-            Assert.Equal(1.1f, lSource.pitch, 3);
-        }
+            lPlayer.volume = 1;
+            lPlayer.pitch = 0.5f;
+            Assert.Equal(0.8f, lSource.volume);
+            Assert.Equal(1.5f, lSource.pitch);
 
-        [Fact]
-        public void PauseUnPauseAndStopReachTheSource()
-        {
-            AudioSource lSource = new AudioSource();
-            AudioPlayer lPlayer = Player(lSource, Basic(1, 1));
-            lPlayer.Play();
             lPlayer.Pause();
             Assert.False(lSource.isPlaying);
             lPlayer.UnPause();
             Assert.True(lSource.isPlaying);
             lPlayer.Stop();
             Assert.False(lSource.isPlaying);
+
+            lSource.pitch = 0;
+            lPlayer.PlayDelayed(1);
+            Assert.Equal(1.5f, lSource.pitch);
+            Assert.True(lSource.isPlaying);
         }
 
         [Fact]
@@ -134,7 +110,7 @@ namespace FuzzyEngine.Tests
             AudioSource lSource = new AudioSource();
             Player(lSource, null).Play();
             Assert.Contains("no audio clip is set", lLog.ToString());
-            Player(lSource, new AudioClipRandom()).Play();
+            Player(lSource, RandomAsset()).Play();
             Assert.False(lSource.isPlaying);
         }
 
@@ -149,6 +125,32 @@ namespace FuzzyEngine.Tests
             Set(lPlayer, "m_PlayOnAwake", true);
             lAwake.Invoke(lPlayer, null);
             Assert.True(lSource.isPlaying);
+        }
+
+        private static string Messages(object lObject)
+        {
+            ValidationResultBuilder lResultBuilder = new ValidationResultBuilder();
+            lResultBuilder.Validate(lObject);
+            return string.Join("\n", lResultBuilder.messages);
+        }
+
+        [Fact]
+        public void AValidTreeGivesNoMessagesAndEachBrokenRuleOneNamingItsField()
+        {
+            AudioClipPitchShift lShift = Set(new AudioClipPitchShift(), "m_Clip", new AudioClip());
+            Assert.Equal("", Messages(RandomAsset(Basic(1, 1), lShift)));
+
+            Assert.Equal("AudioClipBasic.m_Clip is null\nAudioClipBasic.m_Volume is above 1", Messages(Set(new AudioClipBasic(), "m_Volume", 2f)));
+
+            Set(Set(lShift, "m_Timeout", 0f), "m_Volume", -1f);
+            Assert.Equal("AudioClipPitchShift.m_Volume is below 0\nAudioClipPitchShift.m_Timeout is not above 0", Messages(lShift));
+
+            Assert.Equal("AudioClipRandom.m_Clips has fewer than 1 elements", Messages(RandomAsset()));
+            Assert.Equal("AudioClipRandom.m_Clips holds a null element", Messages(RandomAsset(Basic(1, 1), null)));
+
+            AudioClipBasic lLoud = Basic(2, 1);
+            lLoud.name = "loud";
+            Assert.Equal("loud.m_Volume is above 1", Messages(RandomAsset(lLoud)));
         }
     }
 }

@@ -1,72 +1,94 @@
 using System;
+using System.Linq;
 
 namespace FuzzyEngine.Validation
 {
     /// <summary>
-    /// The field holds no null; with Elements, neither does the array it holds.
+    /// A rule on a field, applied by ValidationResultBuilder.Validate.
     /// </summary>
-    public class NotNullAttribute : Attribute
+    public abstract class ValidationAttribute : Attribute
     {
+        protected ValidationAttribute(Func<object, bool> lKeeps, string lError)
+        {
+            m_Keeps = lKeeps;
+            m_Error = lError;
+        }
+
+        // How lValue, the field's value, breaks the rule, or null.
+        public virtual string Check(object lValue, ValidationResultBuilder lResultBuilder)
+        {
+            return m_Keeps(lValue) ? null : m_Error;
+        }
+
+        private readonly Func<object, bool> m_Keeps;
+        private readonly string m_Error;
+    }
+
+    public class NotNullAttribute : ValidationAttribute
+    {
+        public NotNullAttribute() : base(null, null)
+        {
+        }
+
         public bool Field { get; set; } = true;
         public bool Elements { get; set; }
-    }
 
-    /// <summary>
-    /// The field is at least the given value.
-    /// </summary>
-    public class GteFloatAttribute : Attribute
-    {
-        public GteFloatAttribute(float lMin)
+        public override string Check(object lValue, ValidationResultBuilder lResultBuilder)
         {
-            m_Min = lMin;
+            if (Field && IsNull(lValue)) return "is null";
+            if (Elements && lValue is Array lArray && lArray.Cast<object>().Any(IsNull)) return "holds a null element";
+            return null;
         }
 
-        private readonly float m_Min;
+        // An engine object that converts to false counts as null.
+        private static bool IsNull(object lValue)
+        {
+            return lValue == null || lValue is UnityEngine.Object lObject && !lObject;
+        }
     }
 
-    /// <summary>
-    /// The field is at most the given value.
-    /// </summary>
-    public class LteFloatAttribute : Attribute
+    public class GteFloatAttribute : ValidationAttribute
     {
-        public LteFloatAttribute(float lMax)
+        public GteFloatAttribute(float lMin) : base(lValue => (float)lValue >= lMin, "is below " + lMin)
         {
-            m_Max = lMax;
+        }
+    }
+
+    public class LteFloatAttribute : ValidationAttribute
+    {
+        public LteFloatAttribute(float lMax) : base(lValue => (float)lValue <= lMax, "is above " + lMax)
+        {
+        }
+    }
+
+    public class GtFloatAttribute : ValidationAttribute
+    {
+        public GtFloatAttribute(float lMin) : base(lValue => (float)lValue > lMin, "is not above " + lMin)
+        {
+        }
+    }
+
+    public class MinSizeAttribute : ValidationAttribute
+    {
+        public MinSizeAttribute(int lSize) : base(lValue => lValue is Array lArray && lArray.Length >= lSize, "has fewer than " + lSize + " elements")
+        {
+        }
+    }
+
+    // The object the field holds, or each element of its array, is validated too.
+    public class ValidateAttribute : ValidationAttribute
+    {
+        public ValidateAttribute() : base(null, null)
+        {
         }
 
-        private readonly float m_Max;
-    }
-
-    /// <summary>
-    /// The field is above the given value.
-    /// </summary>
-    public class GtFloatAttribute : Attribute
-    {
-        public GtFloatAttribute(float lMin)
+        public override string Check(object lValue, ValidationResultBuilder lResultBuilder)
         {
-            m_Min = lMin;
+            foreach (object lElement in lValue as Array ?? new[] { lValue })
+            {
+                lResultBuilder.Validate(lElement);
+            }
+            return null;
         }
-
-        private readonly float m_Min;
-    }
-
-    /// <summary>
-    /// The array the field holds has at least the given number of elements.
-    /// </summary>
-    public class MinSizeAttribute : Attribute
-    {
-        public MinSizeAttribute(int lSize)
-        {
-            m_Size = lSize;
-        }
-
-        private readonly int m_Size;
-    }
-
-    /// <summary>
-    /// The object the field holds, or each element of its array, is validated too.
-    /// </summary>
-    public class ValidateAttribute : Attribute
-    {
     }
 }

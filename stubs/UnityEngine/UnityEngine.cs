@@ -1,5 +1,5 @@
 // A plain stand-in for the Unity engine, which cannot run here: only the members that
-// FuzzyEngine calls, written from its callers. It plays no sound and runs no frames.
+// FuzzyEngine calls. It plays no sound and runs no frames.
 using System;
 
 namespace UnityEngine
@@ -29,8 +29,8 @@ namespace UnityEngine
     public class AudioSource : Object
     {
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
-        public float pitch { get; set; } = 1;
+        public float volume { get; set; }
+        public float pitch { get; set; }
         public bool isPlaying { get; private set; }
 
         private bool m_Paused;
@@ -64,7 +64,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        // Seconds since the start, set by the host.
         public static float time { get; set; }
     }
 
@@ -88,7 +87,6 @@ namespace UnityEngine
 
     public static class Random
     {
-        // lMax is excluded.
         public static int Range(int lMin, int lMax)
         {
             return System.Random.Shared.Next(lMin, lMax);
