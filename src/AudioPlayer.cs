@@ -54,11 +54,9 @@ namespace FuzzyEngine.Audio
 
         void SetClip()
         {
-            AudioSource lAudioSource = m_AudioSource;
-            if (!lAudioSource) return;
+            if (!m_AudioSource) return;
 
-            AudioClipBase lAudioClip = m_AudioClip;
-            if (!lAudioClip)
+            if (!m_AudioClip)
             {
                 Debug.LogError("AudioSource2D: Could not play as no audio clip is set.");
                 return;
@@ -66,11 +64,11 @@ namespace FuzzyEngine.Audio
 
             // Read once, since a pitch shift or random asset returns a different Clip on each
             // read.
-            Clip lClip = lAudioClip.clip;            
+            Clip lClip = m_AudioClip.clip;            
             
-            lAudioSource.clip = lClip.audioClip;
-            lAudioSource.volume = m_Volume * lClip.volume;
-            lAudioSource.pitch = Mathf.Clamp(m_Pitch - 1 + lClip.pitch,-3, 3);
+            m_AudioSource.clip = lClip.audioClip;
+            m_AudioSource.volume = m_Volume * lClip.volume;
+            m_AudioSource.pitch = Mathf.Clamp(m_Pitch - 1 + lClip.pitch,-3, 3);
 
             // Stored only after the source was updated, so a missing source or asset keeps the
             // previous values.
