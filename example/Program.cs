@@ -1,4 +1,4 @@
-// The start: plays the Unity engine's part for FuzzyEngine.Audio, one command a line (see README.md).
+// Plays the Unity engine's part for FuzzyEngine.Audio, one command a line (see README.md).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
